@@ -53,7 +53,7 @@ public class FallingTree : InteractableObjects
 
             // Height goes from 0.34684 at the start to yscale at the end.
             float scale = yscale - (yscale - 0.34684f) * (1-time);
-            transform.localScale = new Vector3(transform.localScale.x, scale, transform.localScale.y);
+            transform.localScale = new Vector3(transform.localScale.x, scale, transform.localScale.z);
             
             time += Time.deltaTime/2;
             yield return null;
