@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -20,12 +19,12 @@ public class LevelTests
 
     string Form => level.wheel.activeForm.animalForm.formName;
 
-    GameObject Child(GameObject parent, int index) => parent.transform.GetChild(index).gameObject;
+    static GameObject Child(GameObject parent, int index) => parent.transform.GetChild(index).gameObject;
 
     static bool Parameter(GameObject obj, string name) => obj.GetComponent<Animator>().parameters.GetValueOrDefault(name);
 
     static string Shown(GameObject parent) =>
-        string.Join(",", Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject).Where(o => o.activeSelf).Select(o => o.name));
+        string.Join(",", Enumerable.Range(0, parent.transform.childCount).Select(i => Child(parent, i)).Where(o => o.activeSelf).Select(o => o.name));
 
     void Teleport(float x, float y)
     {
