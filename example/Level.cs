@@ -17,7 +17,7 @@ public class Level
     // Made before Engine.Reset empties the scene, so that the prefabs stay assets outside it.
     public readonly AnimalForm human = Form("Human"), bear = Form("Bear");
     public readonly GameObject player, camera, panel, background, leftBox, rightBox, endButton, hippie, npcTarget, talk,
-        riverBank, tree, bridge, boulder, barrier, bird, fish;
+        riverBank, boat, tree, bridge, boulder, barrier, bird, fish;
     public readonly AnimalSelectionWheel wheel;
     public readonly Inventory inventory;
 
@@ -99,6 +99,24 @@ public class Level
         barrier = Make("Barrier", 0, -7);
         Collider(barrier, 1, false);
         Set(barrier.AddComponent<FishCollider>(), "formName", "Bear");
+        boat = Make("Boat", -4, -5);
+        var sailing = boat.AddComponent<Goto>();
+        var shore = Make("FarShore", -4, -9.5f);
+        Collider(shore, 0.5f, true);
+        var landing = shore.AddComponent<MonologueTrigger>();
+        landing.monologues = new List<Monologue>();
+        landing.defaultMonologue = Talk("", Line("Land ho!", true, human.dialogueSprite, movement.RemoveParent));
+        var pier = Make("Pier", -4, -4);
+        Collider(pier, 0.5f, true);
+        var boarding = pier.AddComponent<MonologueTrigger>();
+        boarding.monologues = new List<Monologue>();
+        boarding.defaultMonologue = Talk("",
+            Line("All aboard!", true, human.dialogueSprite, () => { player.transform.parent = boat.transform; movement.ResetPosition(); }),
+            Line("Two planks to patch it, and cast off!", true, human.dialogueSprite, () =>
+            {
+                inventory.RemoveCollectable(Collectable.collectableType.planks, 2);
+                sailing.MoveTo(shore.transform);
+            }));
 
         Pickup("Axe", 0, 2, Collectable.collectableType.axe, 1);
         Pickup("Planks1", -2, 0, Collectable.collectableType.planks, 2);

@@ -90,6 +90,23 @@ public class LevelTests
     }
 
     [Fact]
+    public void Movement_EventsSeatThePlayerOnTheBoatAndLetHimOff()
+    {
+        Teleport(-4, -3.8f);
+        Assert.Same(level.boat.transform, level.player.transform.parent);
+        Assert.Equal(level.boat.transform.position, PlayerPosition);
+        Play("return", 2);
+        level.Play("150");
+        Assert.Equal("left: Land ho!", level.Dialogue);
+        level.Play("return");
+        var landed = PlayerPosition;
+        level.Play("50");
+        Assert.Null(level.player.transform.parent);
+        Assert.Equal(landed, PlayerPosition);
+        Assert.NotEqual(landed, level.boat.transform.position);
+    }
+
+    [Fact]
     public void Camera_StaysWithinMoveSpaceThenIsPulledAfterThePlayer()
     {
         level.Play("20 d");
