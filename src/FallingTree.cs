@@ -49,7 +49,7 @@ public class FallingTree : InteractableObjects
             if (time > 1) time = 1;
             float a = angle * (time);
 
-            transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, a);
+            transform.localRotation = Quaternion.Euler(startRot.eulerAngles.x, startRot.eulerAngles.y, a);
 
             // Height goes from 0.34684 at the start to yscale at the end.
             float scale = yscale - (yscale - 0.34684f) * (1-time);

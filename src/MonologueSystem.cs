@@ -43,9 +43,8 @@ public class MonologueSystem : MonoBehaviour
     {
         isDialogueActive = true;
         int currentPart = 0;
-        // The first line's event fires here and again when Return leaves it, so it runs twice.
+        // A line's event fires when Return leaves it.
         ChangeText(mon.monologue[currentPart]);
-        mon.monologue[currentPart].onMonologue.Invoke();
         // Input is polled per frame, which still works with time scale zero.
         while (true)
         {

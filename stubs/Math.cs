@@ -78,6 +78,12 @@ namespace UnityEngine
             float sz = MathF.Sin(z * toHalfRadians), cz = MathF.Cos(z * toHalfRadians);
             return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
         }
+
+        /// <summary>The degrees that Euler turns back into this rotation.</summary>
+        public Vector3 eulerAngles => new Vector3(
+            MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) * 180 / MathF.PI,
+            MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * 180 / MathF.PI,
+            MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * 180 / MathF.PI);
     }
 
     public static class Mathf

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
@@ -93,9 +94,10 @@ public class LevelTests
     public void Movement_EventsSeatThePlayerOnTheBoatAndLetHimOff()
     {
         Teleport(-4, -3.8f);
+        level.Play("return");
         Assert.Same(level.boat.transform, level.player.transform.parent);
         Assert.Equal(level.boat.transform.position, PlayerPosition);
-        Play("return", 2);
+        level.Play("return");
         level.Play("150");
         Assert.Equal("left: Land ho!", level.Dialogue);
         level.Play("return");
@@ -292,6 +294,14 @@ public class LevelTests
         Assert.Equal(1, Time.timeScale);
         level.Play("5");
         Assert.Equal(x, PlayerPosition.x);
+
+        int runs = 0;
+        var line = new MonologText { text = "Once", isPlayer = true, onMonologue = new UnityEvent() };
+        line.onMonologue.AddListener(() => runs++);
+        MonologueSystem.AddMonologue(new Monologue { monologue = new[] { line } });
+        level.Play("1");
+        level.Play("return");
+        Assert.Equal(1, runs);
     }
 
     [Fact]
@@ -316,8 +326,8 @@ public class LevelTests
         body.isTrigger = false;
         Teleport(0, -4.5f);
         Assert.Equal("left: Too deep! Back to the start.", level.Dialogue);
-        Assert.Equal(new Vector3(-15, -10, 0), PlayerPosition);
         level.Play("return");
+        Assert.Equal(new Vector3(-15, -10, 0), PlayerPosition);
         Assert.Contains(level.riverBank, Engine.objects);
         BecomeBear();
         Teleport(0, -4.5f);
