@@ -18,15 +18,15 @@ public class Player : MonoBehaviour
     {
         if(interactables != null)
         {
-            InteractableObjects intt = ClosestInterractabale();
-            if (Input.GetButtonDown("Interact")&&intt != null)
+            InteractableObjects closest = ClosestInteractable();
+            if (Input.GetButtonDown("Interact")&&closest != null)
             {
-                intt.Interact(gameObject);
+                closest.Interact(gameObject);
             }
         }
     }
 
-    InteractableObjects ClosestInterractabale()
+    InteractableObjects ClosestInteractable()
     {
         // With none in range the result is null and nothing happens.
         InteractableObjects closest = null;
