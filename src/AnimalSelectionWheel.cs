@@ -79,13 +79,13 @@ public class AnimalSelectionWheel : MonoBehaviour
         {
             if (i - 1 >= animalForms.Count) break;
             
-            GameObject selectionTransform = animalSelectionPanel.transform.GetChild(i).gameObject;
-            selectionTransform.SetActive(true);
+            GameObject selectionButton = animalSelectionPanel.transform.GetChild(i).gameObject;
+            selectionButton.SetActive(true);
             AnimalForm form = animalForms[i-1].animalForm;
             animalSelectionPanel.transform.GetChild(i).GetComponent<Image>().sprite = form.dialogueSprite;
-            selectionTransform.GetComponent<Button>().onClick.RemoveAllListeners();
+            selectionButton.GetComponent<Button>().onClick.RemoveAllListeners();
             // The lambda captures this iteration's form, so each button keeps its own name.
-            selectionTransform.GetComponent<Button>().onClick.AddListener(() => SwitchToForm(form.formName));
+            selectionButton.GetComponent<Button>().onClick.AddListener(() => SwitchToForm(form.formName));
         }
     
     }
