@@ -51,8 +51,7 @@ public class Inventory : MonoBehaviour
                 // negative.
                 if(collectables[i].count <= amount)
                 {
-                    Collectable col = collectables[i];
-                    collectables.Remove(col);
+                    collectables.Remove(collectables[i]);
                     break;
                 }
                 else
